@@ -243,11 +243,11 @@ public class CellCollider : MonoBehaviour
                         ((player.tilt - _playerRadiusX) >= (right - lean2EdgeWidth))
                         )
                     {
-                        // Lean2 shares the _hasStumbled1 latch with lean1, so one stumble on this
-                        // collider blocks the other; _hasStumbled2 is never set here.
-                        if (!_hasStumbled1)
+                        // Lean2 has its own latch, _hasStumbled2, so a stumble in lean1's band
+                        // does not block one here.
+                        if (!_hasStumbled2)
                         {
-                            _hasStumbled1 = true;
+                            _hasStumbled2 = true;
                             result = PlayerController.playerCollisionResult.noLeanStumble;
                         }
                     }

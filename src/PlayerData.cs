@@ -1044,7 +1044,6 @@ public static class PlayerData {
 			"totalCoins",
 			"aCoins",
 			"availableCoins",
-			"cCoins",
 			"totalGems",
 			"aGems",
 			"highestMultiplier",
