@@ -35,7 +35,7 @@ public class Program
                 // NGUI sends OnClick to the object under the touch.
                 go.SendMessage("OnClick");
             }
-            else if (words[0] == "key" && Enum.TryParse(argument, true, out key) && Enum.IsDefined(key))
+            else if (words[0] == "key" && argument.Length == 1 && char.IsLetter(argument[0]) && Enum.TryParse(argument, true, out key))
             {
                 Engine.PressKey(key);
             }
