@@ -10,6 +10,11 @@ public class AddEnergyViewController : MonoBehaviour
         ResetCounter(PlayerData.energy);
     }
 
+    private void OnDestroy()
+    {
+        PlayerData.OnEnergyChanged -= ResetCounter;
+    }
+
     /// <summary>
     /// Shows the first c of five energy pips; counter must hold at least five entries.
     /// </summary>

@@ -270,12 +270,18 @@ public class CoinsController : UnityEngine.MonoBehaviour
         // Pools are built in Start rather than Awake, so attachCoinsToCell must not be called
         // before this object has started.
         createPools();
-		// Subscribes to the coin pickup event for the pitch-rising sound. Neither this
-		// subscription nor the volume subscription is ever removed in this class.
+		// Subscribes to the coin pickup event for the pitch-rising sound. This subscription and
+		// the volume subscription are removed in OnDestroy.
 		CoinController.CoinEvent += new CoinController.CoinEventHandler(coinEvent);
         PlayerData.OnSoundVolumeChanged += onSoundVolumeChanged;
         // Applies the saved volume once here; later changes arrive through onSoundVolumeChanged.
         audio.volume = PlayerData.settingsSoundVolume;
+	}
+
+	private void OnDestroy()
+	{
+		CoinController.CoinEvent -= new CoinController.CoinEventHandler(coinEvent);
+		PlayerData.OnSoundVolumeChanged -= onSoundVolumeChanged;
 	}
 
     private void onSoundVolumeChanged(float v)

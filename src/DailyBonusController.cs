@@ -100,7 +100,7 @@ public class DailyBonusController : MonoBehaviour {
             return;
         }
 
-        // Every entry to the daily bonus view clears collected stamps and the bonus state.
+        // Every entry to the daily bonus view clears the bonus state, and the stamps of a full card.
         resetAll();
     }
     
@@ -163,13 +163,13 @@ public class DailyBonusController : MonoBehaviour {
 
 	private void addStamp()
 	{
-		// Stamps stop at 3; the next collect time is pushed 88640 seconds ahead.
+		// Stamps stop at 3; the next collect time is pushed one day (86400 seconds) ahead.
 		if (PlayerData.numCollectedStamp < 3)
 		{
 			FlurryController.LogEvent("Stamp Collection - Got a Stamp");
 
 			PlayerData.numCollectedStamp++;
-			PlayerData.nextCollectStampTime = TimeManager.GetTargetDateTime(88640).ToString();
+			PlayerData.nextCollectStampTime = TimeManager.GetTargetDateTime(86400).ToString();
 		}
 		
 		for (int i = 0; i < dialogInfo_Stamp.Length; i++)
@@ -456,7 +456,10 @@ public class DailyBonusController : MonoBehaviour {
     
     private void resetAll()
     {
-        PlayerData.numCollectedStamp = 0;
+        if (PlayerData.numCollectedStamp == 3)
+        {
+            PlayerData.numCollectedStamp = 0;
+        }
         _isPlayingGetBonusAnimation = false;		
 		uiLabel_IncreaseItem.enabled = false;
 		uiLabel_IncreaseItem.text = string.Empty;

@@ -1046,6 +1046,7 @@ public static class PlayerData {
 			"availableCoins",
 			"totalGems",
 			"aGems",
+			"availableGems",
 			"highestMultiplier",
 			"settingsSensitivity",
 			"settingsSoundVolume",
@@ -1077,7 +1078,10 @@ public static class PlayerData {
 			"referralCode",
 			"referredFriends",
 			"referralCodeEntered",
-			"BonusCharacterIndex"
+			"referralCodeShared",
+			"BonusCharacterIndex",
+			"DailyRewardIndex",
+			"IsAllCharacterAwarded"
 		});
 	
 	private static string[] _charKeySuffixes = new string[]{

@@ -160,5 +160,11 @@ public class CoinTests
         _coins.releaseCoins(cell);
         _coins.attachCoinsToCell(cell);
         Assert.True(coin.active);
+
+        // An unloaded controller hears neither pickups nor the volume.
+        Setup.Clear();
+        Assert.Null(CoinController.CoinEvent);
+        PlayerData.settingsSoundVolume = 0.9f;
+        Assert.Equal(0.3f, audio.volume);
     }
 }

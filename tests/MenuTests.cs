@@ -40,6 +40,11 @@ public class MenuTests
         Assert.True(Shown("Pip2"));
         Assert.False(Shown("Pip3"));
         Assert.False(Shown("Pip5"));
+
+        // An unloaded view no longer follows the energy.
+        Setup.Clear();
+        PlayerData.energy = 4;
+        Assert.False(Shown("Pip3"));
     }
 
     [Fact]
@@ -79,8 +84,9 @@ public class MenuTests
         Assert.Equal(UIViewType.MainMenu, View);
         Setup.Wait(0.2f);
         Assert.Equal(UIViewType.DailyBonus, View);
-        Assert.Equal(0, PlayerData.numCollectedStamp);
-        Assert.False(Shown("Stamp1"));
+        Assert.Equal(2, PlayerData.numCollectedStamp);
+        Assert.True(Shown("Stamp2"));
+        Assert.False(Shown("Stamp3"));
 
         Click("Open");
         Assert.False(Shown("Open"));
@@ -128,6 +134,11 @@ public class MenuTests
         Assert.Equal(0, PlayerData.utilsResurrect);
         Setup.Wait(0.6f);
         Assert.Equal(1, PlayerData.utilsResurrect);
+
+        // The next entry starts a new card.
+        MenuController.GetInstance().PopView();
+        MenuController.GetInstance().PushView(UIViewType.DailyBonus);
+        Assert.Equal(0, PlayerData.numCollectedStamp);
     }
 
     [Fact]

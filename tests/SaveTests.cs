@@ -137,10 +137,18 @@ public class SaveTests
         PlayerPrefs.SetString("cCoins", GameController.GetMd5Hash("4200"));
         PlayerPrefs.SetString("eeset", GameController.GetMd5Hash(PlayerPrefs.GetString("cCoins")));
         PlayerPrefs.SetString("totalGames", new TEA().Encrypt("12", deviceKey));
+        PlayerPrefs.SetString("availableGems", new TEA().Encrypt("30", deviceKey));
+        PlayerPrefs.SetString("DailyRewardIndex", new TEA().Encrypt("4", deviceKey));
+        PlayerPrefs.SetString("IsAllCharacterAwarded", new TEA().Encrypt("True", deviceKey));
+        PlayerPrefs.SetString("referralCodeShared", new TEA().Encrypt("True", deviceKey));
         new GameObject("GameController").AddComponent<GameController>();
 
         Assert.Equal(4200, PlayerData.currency);
         Assert.Equal(12, PlayerData.totalGames);
+        Assert.Equal(30, PlayerData.gems);
+        Assert.Equal(4, PlayerData.dailyRewardIndex);
+        Assert.True(PlayerData.isAllCharacterAwarded);
+        Assert.True(PlayerData.referralCodeShared);
         Assert.Equal("2", PlayerPrefs.GetString("saveVersion"));
     }
 }

@@ -23,7 +23,6 @@ internal static class Setup
     {
         Engine.Clear();
         PlayerPrefs.DeleteAll();
-        CoinController.CoinEvent = null;
     }
 
     // An empty save opened as the game opens it, by GameController's Awake.
