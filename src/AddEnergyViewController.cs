@@ -20,10 +20,9 @@ public class AddEnergyViewController : MonoBehaviour
     /// </summary>
     private void ResetCounter(int c)
     {
-        int n = c;
         for (int i = 1; i <= 5; i++)
         {
-            counter[i - 1].gameObject.SetActive(i <= n);
+            counter[i - 1].gameObject.SetActive(i <= c);
         }
     }
 }

@@ -310,7 +310,6 @@ public class CoinsController : UnityEngine.MonoBehaviour
         // every cell gets coins. Raising the 0.0 bound is how to make coin placement a chance.
         if (UnityEngine.Random.Range(0.0f, 1.0f) >= 0.0f)
         {
-            bool result = false;
             StaticModel_PoolItem coinObject = null;
 
             // Only the primary pool is used here; fetchTileAlternate is never called in this
@@ -529,8 +528,7 @@ public class CoinsController : UnityEngine.MonoBehaviour
 			return null;
 		}
 		// The cast assumes that StaticModel_Pool hands out only StaticModel_PoolItem objects.
-		StaticModel_PoolItem ti = (StaticModel_PoolItem)pool.fetch();
-		return ti;
+		return (StaticModel_PoolItem)pool.fetch();
 	}
 
     public StaticModel_PoolItem fetchTileAlternate(RoadCell.cellType cellType)
@@ -541,8 +539,7 @@ public class CoinsController : UnityEngine.MonoBehaviour
             return null;
         }
 
-        StaticModel_PoolItem ti = (StaticModel_PoolItem)pool.fetch();
-        return ti;
+        return (StaticModel_PoolItem)pool.fetch();
     }
 
 	private StaticModel_Pool getPool(RoadCell.cellType cellType)

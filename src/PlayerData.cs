@@ -804,20 +804,18 @@ public static class PlayerData {
 	}
 	
 	public static bool isCharacterBuyable (string character) {
-		string str = character;
-		if (!PlayerPrefs.HasKey("isCharacterBuyable_" + str)) {
+		if (!PlayerPrefs.HasKey("isCharacterBuyable_" + character)) {
 			return false;
 		}
-		return bool.Parse(Decrypt(PlayerPrefs.GetString("isCharacterBuyable_" + str)));
+		return bool.Parse(Decrypt(PlayerPrefs.GetString("isCharacterBuyable_" + character)));
 	}
 	
 	public static bool getCharacterUnlocked (string character) {
-		string str = character;
 		// The unlock flag uses the bare character name as its key.
-		if (!PlayerPrefs.HasKey(str)) {
+		if (!PlayerPrefs.HasKey(character)) {
 			return false;
 		}
-		return bool.Parse(Decrypt(PlayerPrefs.GetString(str)));
+		return bool.Parse(Decrypt(PlayerPrefs.GetString(character)));
 	}
 	
 	public static void setCharacterUnlocked (string character, bool value) {
@@ -830,8 +828,8 @@ public static class PlayerData {
 			numCharactersUnlocked --;
 		}
 		// The buyable flag is always written with the same value as the unlock flag.
-		PlayerPrefs.SetString("isCharacterBuyable_" + character.ToString(), Encrypt(value.ToString()));
-		PlayerPrefs.SetString(character.ToString(), Encrypt(value.ToString()));
+		PlayerPrefs.SetString("isCharacterBuyable_" + character, Encrypt(value.ToString()));
+		PlayerPrefs.SetString(character, Encrypt(value.ToString()));
 		PlayerPrefs.Save();
 	}
 	
